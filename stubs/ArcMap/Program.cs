@@ -72,7 +72,7 @@ namespace ArcMapHost
                     else if (args[i] == "--click") clicks.Add(Numbers(args[i + 1], 2));
                     else throw new ArgumentException(args[i]);
                 }
-                if (args.Length == 0 || extent == null || size == null || clicks.Count == 0) throw new ArgumentException();
+                if (extent == null || size == null || clicks.Count == 0) throw new ArgumentException();
             }
             catch (Exception e)
             {
