@@ -51,9 +51,9 @@ namespace Google_Street_View
                 // Setup Global Variables
                 mxdoc = ArcMap.Application.Document as IMxDocument;        // ArcMap Document
                 pMaps = mxdoc.Maps;                                         // Map collection within document
-                // Index 0 is taken as the main data frame; with an empty map collection this
-                // throws and the catch shows the error.
-                pMainDataframe = pMaps.get_Item(0);                         // Main map from map collection at index "0
+                // The data frame in focus is the one clicked in, whichever its place in the map
+                // collection.
+                pMainDataframe = mxdoc.FocusMap;                            // Main map: the data frame in focus
                 // Main Map Spatial Reference
                 ISpatialReference mainspatialreference = pMainDataframe.SpatialReference;
 
@@ -75,7 +75,7 @@ namespace Google_Street_View
 
                     // Create display point covert from cursor position
                     IPoint displayPoint = new ESRI.ArcGIS.Geometry.Point();
-                    // Converts the pixel position into map units through the main frame's display
+                    // Converts the pixel position into map units through the focused frame's display
                     // transformation.
                     displayPoint = pActiveView.ScreenDisplay.DisplayTransformation.ToMapPoint(arg.X, arg.Y);
                     // The point must carry the map's system, or Project has nothing to convert

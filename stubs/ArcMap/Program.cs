@@ -25,10 +25,12 @@ namespace ArcMapHost
 
     internal class Document : IMxDocument, IDocumentEvents_Event, IMaps
     {
-        internal Document(IMap map) { FocusMap = map; }
+        readonly IMap[] maps;
+        /// <summary>The data frames in their order; the first is in focus until another is set.</summary>
+        internal Document(params IMap[] maps) { this.maps = maps; FocusMap = maps[0]; }
         public IMaps Maps { get { return this; } }
-        public IMap FocusMap { get; private set; }
-        public IMap get_Item(int index) { return new[] { FocusMap }[index]; }
+        public IMap FocusMap { get; internal set; }
+        public IMap get_Item(int index) { return maps[index]; }
     }
 
     /// <summary>A map in a window: pixels from the top left map to the visible extent, y upwards.</summary>
