@@ -92,7 +92,7 @@ namespace Tests
         [Fact]
         public void DeclarationCarriesTheAddInsIdentity()
         {
-            XElement config = XDocument.Load(Path.Combine(AppContext.BaseDirectory, "Config.esaddin")).Root;
+            XElement config = XDocument.Load(Path.Combine(AppContext.BaseDirectory, "Config.esriaddinx")).Root;
             Func<string, string> value = name => config.Elements().Single(e => e.Name.LocalName == name).Value;
             Assert.Equal(new[] { ThisAddIn.Name, ThisAddIn.AddInID, ThisAddIn.Company, ThisAddIn.Version, ThisAddIn.Description, ThisAddIn.Author, ThisAddIn.Date },
                 new[] { "Name", "AddInID", "Company", "Version", "Description", "Author", "Date" }.Select(value));

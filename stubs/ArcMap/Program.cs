@@ -1,5 +1,5 @@
 // Stand-in for ArcMap, the add-in's host program, which can't be had here: it loads the add-in from
-// its declaration, Config.esaddin, opens a document with one map and hands clicks to the declared tool.
+// its declaration, Config.esriaddinx, opens a document with one map and hands clicks to the declared tool.
 using System;
 using System.Globalization;
 using System.IO;
@@ -85,7 +85,7 @@ namespace ArcMapHost
             ISpatialReference spatialReference = ESRI.ArcGIS.Geometry.SpatialReference.Of(wkt == null ? null : new CoordinateSystemFactory().CreateFromWkt(wkt));
             Application.Current.Document = new Document(new Map(spatialReference, extent, size));
 
-            XElement addIn = XDocument.Load(Path.Combine(args[0], "Config.esaddin")).Root;
+            XElement addIn = XDocument.Load(Path.Combine(args[0], "Config.esriaddinx")).Root;
             XNamespace ns = addIn.Name.Namespace;
             addIn = addIn.Element(ns + "AddIn");
             Assembly library = Assembly.LoadFrom(Path.Combine(args[0], (string)addIn.Attribute("library")));
