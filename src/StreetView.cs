@@ -22,9 +22,7 @@ namespace Google_Street_View
     public class StreetView : ESRI.ArcGIS.Desktop.AddIns.Tool
     {
         private IMxDocument mxdoc;
-        private IMaps pMaps;
         private IActiveView pActiveView;
-        private IMap pMap;
         private IMap pMainDataframe;
 
         public StreetView()
@@ -50,7 +48,6 @@ namespace Google_Street_View
 
                 // Setup Global Variables
                 mxdoc = ArcMap.Application.Document as IMxDocument;        // ArcMap Document
-                pMaps = mxdoc.Maps;                                         // Map collection within document
                 // The data frame in focus is the one clicked in, whichever its place in the map
                 // collection.
                 pMainDataframe = mxdoc.FocusMap;                            // Main map: the data frame in focus
@@ -63,7 +60,6 @@ namespace Google_Street_View
                 {
                     // Global Variables
                     pActiveView = pMainDataframe as IActiveView;            // Active view from main map for display
-                    pMap = mxdoc.FocusMap;                                  // Current map in focus for document
 
 
                     // Create point to project - Make sure point is same spatial ref as map
@@ -74,10 +70,9 @@ namespace Google_Street_View
                     projectpoint.SpatialReference = mainspatialreference;
 
                     // Create display point covert from cursor position
-                    IPoint displayPoint = new ESRI.ArcGIS.Geometry.Point();
                     // Converts the pixel position into map units through the focused frame's display
                     // transformation.
-                    displayPoint = pActiveView.ScreenDisplay.DisplayTransformation.ToMapPoint(arg.X, arg.Y);
+                    IPoint displayPoint = pActiveView.ScreenDisplay.DisplayTransformation.ToMapPoint(arg.X, arg.Y);
                     // The point must carry the map's system, or Project has nothing to convert
                     // from.
                     displayPoint.SpatialReference = projectpoint.SpatialReference;

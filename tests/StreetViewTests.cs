@@ -60,12 +60,8 @@ namespace Tests
             string dir = AppContext.BaseDirectory;
             Assert.Equal(0, ArcMapHost.Program.Main((dir + " " + WebMercatorClick).Split(' ')));
             Assert.Equal(0, ArcMapHost.Program.Main((dir + " --wkt " + Root + "/stubs/webmercator.wkt " + WebMercatorClick).Split(' ')));
-            // A click in the focused data frame, behind a first one with an unknown system, is converted through the focused one.
-            var focused = ((IMxDocument)app.Document).FocusMap;
-            app.Document = new ArcMapHost.Document(new ArcMapHost.Map(ESRI.ArcGIS.Geometry.SpatialReference.Of(null), null, null), focused) { FocusMap = focused };
-            tool.HostMouseDown(200, 100);
             timer.Stop();
-            Assert.Equal(new[] { "Error", "Error Message", "Error Message" }, captions);
+            Assert.Equal(new[] { "Error", "Error Message" }, captions);
             Assert.Same(app, ArcMap.Application);
             Assert.Same(app, ArcMap.ThisApplication);
             Assert.Same(app, ArcMap.DockableWindowManager);

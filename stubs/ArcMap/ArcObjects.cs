@@ -45,16 +45,11 @@ namespace ESRI.ArcGIS.Framework
 namespace ESRI.ArcGIS.ArcMapUI
 {
     public interface IMxApplication { }
-    public interface IMxDocument
-    {
-        ESRI.ArcGIS.Carto.IMaps Maps { get; }
-        ESRI.ArcGIS.Carto.IMap FocusMap { get; }
-    }
+    public interface IMxDocument { ESRI.ArcGIS.Carto.IMap FocusMap { get; } }
 }
 
 namespace ESRI.ArcGIS.Carto
 {
-    public interface IMaps { IMap get_Item(int index); }
     public interface IMap { ESRI.ArcGIS.Geometry.ISpatialReference SpatialReference { get; } }
     public interface IActiveView { ESRI.ArcGIS.Display.IScreenDisplay ScreenDisplay { get; } }
 }

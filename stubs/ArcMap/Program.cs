@@ -23,14 +23,10 @@ namespace ArcMapHost
         public object Document { get; internal set; }
     }
 
-    internal class Document : IMxDocument, IDocumentEvents_Event, IMaps
+    internal class Document : IMxDocument, IDocumentEvents_Event
     {
-        readonly IMap[] maps;
-        /// <summary>The data frames in their order; the first is in focus until another is set.</summary>
-        internal Document(params IMap[] maps) { this.maps = maps; FocusMap = maps[0]; }
-        public IMaps Maps { get { return this; } }
-        public IMap FocusMap { get; internal set; }
-        public IMap get_Item(int index) { return maps[index]; }
+        internal Document(IMap focusMap) { FocusMap = focusMap; }
+        public IMap FocusMap { get; private set; }
     }
 
     /// <summary>A map in a window: pixels from the top left map to the visible extent, y upwards.</summary>
